@@ -1,0 +1,130 @@
+using System;
+using System.Windows.Forms;
+using System.Resources;
+using System.IO;
+
+namespace Cube_World_Launcher
+{
+    public partial class Form1 : Form
+    {
+        /// <summary>
+        /// PatchBytes searches the executable for a push of this value, so it must equal the port
+        /// compiled into the unpatched server.
+        /// </summary>
+        static readonly int defaultport = 12345; // dont change
+
+        public Form1()
+        {
+            InitializeComponent();
+        }
+
+        private void button1_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog u = new OpenFileDialog();
+            u.Title = "Select server.exe";
+            u.Filter = "(Server.exe)|Server.exe";
+
+            if (u.ShowDialog() == DialogResult.OK)
+            {
+                textBox1.Text = u.FileName;
+            }
+        }
+
+        /// <summary>
+        /// Overwrites the first occurrence of search inside subject in place and returns that same
+        /// array. replace must be at least as long as search.
+        /// </summary>
+        private static byte[] ReplaceBytes(byte[] subject, byte[] search, byte[] replace)
+        {
+            int idx = -1;
+            for (int i = 0, j = 0; i < subject.Length && j < search.Length; i++)
+                if (subject[i] == search[j])
+                {
+                    if (j == 0)
+                        idx = i;
+                    j++;
+                }
+                else
+                {
+                    idx = -1;
+                    j = 0;
+                }
+
+            if (idx < 0) return subject;
+
+            for (int i = idx, j = 0; j < search.Length; i++, j++)
+                subject[i] = replace[j];
+
+            return subject;
+        }
+        /// <summary>
+        /// Swaps "push src" for "push dst": opcode 0x68 followed by the 32-bit operand, low byte
+        /// first. The default 12345 is 68 39 30 00 00, and port 8080 becomes 68 90 1F 00 00.
+        /// </summary>
+        private static byte[] PatchBytes(byte[] orig, int dst, int src)
+        {
+            byte[] Dst = BitConverter.GetBytes(dst);
+            byte[] Src = BitConverter.GetBytes(src);
+
+            // The operand sits in the file low byte first, whatever the host byte order.
+            if (!BitConverter.IsLittleEndian)
+            {
+                Array.Reverse(Dst);
+                Array.Reverse(Src);
+            }
+
+            byte[] Old = new byte[Src.Length + 1];
+            byte[] New = new byte[Dst.Length + 1];
+
+            Old[0] = New[0] = 0x68; // push instruction
+
+            for (int i = 0; i < Src.Length; i++)
+                Old[i + 1] = Src[i];
+            for (int i = 0; i < Dst.Length; i++)
+                New[i + 1] = Dst[i];
+
+            return ReplaceBytes(orig, Old, New);
+        }
+
+        private void button2_Click(object sender, EventArgs e)
+        {
+            string s = textBox2.Text.Trim();
+            int p;
+            if (int.TryParse(s, out p))
+            {
+                if (File.Exists(textBox1.Text))
+                {
+                    try
+                    {
+                        string F = textBox1.Text;
+                        string Fn = F.Replace("Server.exe", "");
+                        byte[] bytes = File.ReadAllBytes(F);
+                        // Written before patching and only when absent, so the backup holds the
+                        // bytes read on the first run.
+                        if (!File.Exists(Fn + "Server.exe.bak"))
+                            File.WriteAllBytes(Fn + "Server.exe.bak", bytes);
+                        bytes = PatchBytes(bytes, int.Parse(textBox2.Text), defaultport);
+                        // Truncate empties the existing file, and the array written back is the
+                        // same length as the one read.
+                        FileStream fs = new FileStream(F, FileMode.Truncate);
+                        fs.Write(bytes, 0, bytes.Length);
+                        fs.Close();
+                        MessageBox.Show("成功安装修补程序 server.exe 到端口" + textBox2.Text + ".");
+                    }
+                    catch (Exception err)
+                    {
+                        MessageBox.Show(err.Message, "哎呀 ！", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                }
+                else
+                {
+                    MessageBox.Show("找不到服务器 ！", "哎呀 ！", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+            else
+            {
+                MessageBox.Show("该端口不是数字 ！", "哎呀 ！", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+    }
+}
