@@ -46,11 +46,15 @@ namespace Cube_World_Launcher
                 }
                 else
                 {
+                    // Resume one byte after the failed start, so an overlapping start is tested.
+                    if (j > 0)
+                        i = idx;
                     idx = -1;
                     j = 0;
                 }
 
-            if (idx < 0) return subject;
+            // A partial match left at the end of subject is no match.
+            if (idx < 0 || idx + search.Length > subject.Length) return subject;
 
             for (int i = idx, j = 0; j < search.Length; i++, j++)
                 subject[i] = replace[j];
