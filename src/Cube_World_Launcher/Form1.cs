@@ -94,7 +94,8 @@ namespace Cube_World_Launcher
         {
             string s = textBox2.Text.Trim();
             int p;
-            if (int.TryParse(s, out p))
+            // A TCP port is 1 to 65535; any other number gets the same error box as no number.
+            if (int.TryParse(s, out p) && p > 0 && p <= 65535)
             {
                 if (File.Exists(textBox1.Text))
                 {
@@ -110,9 +111,8 @@ namespace Cube_World_Launcher
                         bytes = PatchBytes(bytes, int.Parse(textBox2.Text), defaultport);
                         // Truncate empties the existing file, and the array written back is the
                         // same length as the one read.
-                        FileStream fs = new FileStream(F, FileMode.Truncate);
-                        fs.Write(bytes, 0, bytes.Length);
-                        fs.Close();
+                        using (FileStream fs = new FileStream(F, FileMode.Truncate))
+                            fs.Write(bytes, 0, bytes.Length);
                         MessageBox.Show("成功安装修补程序 server.exe 到端口" + textBox2.Text + ".");
                     }
                     catch (Exception err)

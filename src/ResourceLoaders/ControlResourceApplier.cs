@@ -35,7 +35,9 @@ namespace ResourceLoaders
                 if (winformObject is System.Windows.Forms.Control)
                     ((Control)winformObject).SuspendLayout();
 
-                // The finally below resumes the layout suspended above, also on the early returns.
+                // The finally below resumes the layouts suspended above and below, also on the
+                // early returns and on a failure.
+                FieldInfo[] cFields = new FieldInfo[0];
                 try
                 {
                     Type loadType = winformObject.GetType();
@@ -59,21 +61,22 @@ namespace ResourceLoaders
                         return;
 
                     // *** Store the enumerated resources
-                    ResourceSet Rs = new ResourceSet(Res);
-                    // Keys are kept in a Hashtable only for the ContainsKey checks further down.
-                    IDictionaryEnumerator Renum = Rs.GetEnumerator();
                     Hashtable resources = new Hashtable();
+                    using (Res)
+                    using (ResourceSet Rs = new ResourceSet(Res))
+                    {
+                        // Keys are kept in a Hashtable only for the ContainsKey checks further down.
+                        IDictionaryEnumerator Renum = Rs.GetEnumerator();
 
-                    while (Renum.MoveNext())
-                        resources.Add(Renum.Key, Renum.Value);
+                        while (Renum.MoveNext())
+                            resources.Add(Renum.Key, Renum.Value);
+                    }
 
                     // An empty resource stream returns here, before any child layout is suspended.
                     if (resources.Count == 0) // No resources
                         return;
 
                     // *** Localize the first level of properties
-                    FieldInfo[] cFields;
-
                     // *** Use different techniques to find the fields for form and other objects
                     if (winformObject is System.ComponentModel.Component)
                     {
@@ -283,7 +286,9 @@ namespace ResourceLoaders
                                     new SizeF(((System.Drawing.Size)o).Width,
                                               ((System.Drawing.Size)o).Height);
                     }
-
+                }
+                finally
+                {
                     // *** Resume containers in reverse order so
                     // *** we get the right Z order
                     for (int i = cFields.Length - 1; i >= 0; i--)
@@ -309,9 +314,7 @@ namespace ResourceLoaders
                             }
                         }
                     } // for each fields
-                }
-                finally
-                {
+
                     // *** Resume layout logic            
                     if (winformObject is Control)
                         ((Control)winformObject).ResumeLayout(false);

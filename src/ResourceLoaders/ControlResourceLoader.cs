@@ -33,8 +33,10 @@ namespace ResourceLoaders
                 if (winformObject is System.Windows.Forms.Control)
                     ((Control)winformObject).SuspendLayout();
 
-                // This try/finally pairs the SuspendLayout above with ResumeLayout(false),
-                // including on the early returns below.
+                // This try/finally pairs the SuspendLayout above, and those of the child
+                // containers below, with ResumeLayout, including on the early returns and
+                // on a failure.
+                FieldInfo[] cFields = new FieldInfo[0];
                 try
                 {
                     Type loadType = winformObject.GetType();
@@ -58,14 +60,17 @@ namespace ResourceLoaders
                         return;
 
                     // *** Store the enumerated resources
-                    ResourceSet Rs = new ResourceSet(Res);
-                    // Keys are copied into a Hashtable so later steps can test ContainsKey before
-                    // asking the manager for a value.
-                    IDictionaryEnumerator Renum = Rs.GetEnumerator();
                     Hashtable resources = new Hashtable();
+                    using (Res)
+                    using (ResourceSet Rs = new ResourceSet(Res))
+                    {
+                        // Keys are copied into a Hashtable so later steps can test ContainsKey before
+                        // asking the manager for a value.
+                        IDictionaryEnumerator Renum = Rs.GetEnumerator();
 
-                    while (Renum.MoveNext())
-                        resources.Add(Renum.Key, Renum.Value);
+                        while (Renum.MoveNext())
+                            resources.Add(Renum.Key, Renum.Value);
+                    }
 
                     // A resource stream with no entries ends here, before any child control is
                     // suspended.
@@ -73,8 +78,6 @@ namespace ResourceLoaders
                         return;
 
                     // *** Localize the first level of properties
-                    FieldInfo[] cFields;
-
                     // *** Use different techniques to find the fields for form and other objects
                     if (winformObject is System.ComponentModel.Component)
                     {
@@ -291,7 +294,9 @@ namespace ResourceLoaders
                                     new SizeF(((System.Drawing.Size)o).Width,
                                               ((System.Drawing.Size)o).Height);
                     }
-
+                }
+                finally
+                {
                     // *** Resume containers in reverse order so
                     // *** we get the right Z order
                     for (int i = cFields.Length - 1; i >= 0; i--)
@@ -317,9 +322,7 @@ namespace ResourceLoaders
                             }
                         }
                     } // for each fields
-                }
-                finally
-                {
+
                     // *** Resume layout logic            
                     if (winformObject is Control)
                         ((Control)winformObject).ResumeLayout(false);
