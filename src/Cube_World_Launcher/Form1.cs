@@ -20,13 +20,13 @@ namespace Cube_World_Launcher
 
         private void button1_Click(object sender, EventArgs e)
         {
-            OpenFileDialog u = new OpenFileDialog();
-            u.Title = "Select server.exe";
-            u.Filter = "(Server.exe)|Server.exe";
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Title = "Select server.exe";
+            dialog.Filter = "(Server.exe)|Server.exe";
 
-            if (u.ShowDialog() == DialogResult.OK)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                textBox1.Text = u.FileName;
+                textBox1.Text = dialog.FileName;
             }
         }
 
@@ -92,26 +92,26 @@ namespace Cube_World_Launcher
 
         private void button2_Click(object sender, EventArgs e)
         {
-            string s = textBox2.Text.Trim();
-            int p;
+            string portText = textBox2.Text.Trim();
+            int port;
             // A TCP port is 1 to 65535; any other number gets the same error box as no number.
-            if (int.TryParse(s, out p) && p > 0 && p <= 65535)
+            if (int.TryParse(portText, out port) && port > 0 && port <= 65535)
             {
                 if (File.Exists(textBox1.Text))
                 {
                     try
                     {
-                        string F = textBox1.Text;
-                        string Fn = F.Replace("Server.exe", "");
-                        byte[] bytes = File.ReadAllBytes(F);
+                        string path = textBox1.Text;
+                        string folder = path.Replace("Server.exe", "");
+                        byte[] bytes = File.ReadAllBytes(path);
                         // Written before patching and only when absent, so the backup holds the
                         // bytes read on the first run.
-                        if (!File.Exists(Fn + "Server.exe.bak"))
-                            File.WriteAllBytes(Fn + "Server.exe.bak", bytes);
+                        if (!File.Exists(folder + "Server.exe.bak"))
+                            File.WriteAllBytes(folder + "Server.exe.bak", bytes);
                         bytes = PatchBytes(bytes, int.Parse(textBox2.Text), defaultport);
                         // Truncate empties the existing file, and the array written back is the
                         // same length as the one read.
-                        using (FileStream fs = new FileStream(F, FileMode.Truncate))
+                        using (FileStream fs = new FileStream(path, FileMode.Truncate))
                             fs.Write(bytes, 0, bytes.Length);
                         MessageBox.Show("成功安装修补程序 server.exe 到端口" + textBox2.Text + ".");
                     }
