@@ -85,8 +85,8 @@ namespace ResourceLoaders
                         int fieldCount = 0;
                         for (Type type = loadType; type != null; )
                         {
-                            FieldInfo[] fields1 = type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-                            fieldCount += fields1.Length;
+                            FieldInfo[] declaredFields = type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                            fieldCount += declaredFields.Length;
                             type = type.BaseType;
                             // Component and its bases are excluded. Everything from Form1 down to
                             // Control is walked.
@@ -98,10 +98,10 @@ namespace ResourceLoaders
                         int ix = 0;
                         for (Type type = loadType; type != null; )
                         {
-                            FieldInfo[] fields1 = type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-                            for (int i = 0; i < fields1.Length; i++)
+                            FieldInfo[] declaredFields = type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                            for (int i = 0; i < declaredFields.Length; i++)
                             {
-                                cFields[ix] = fields1[i];
+                                cFields[ix] = declaredFields[i];
                                 ix++;
                             }
                             type = type.BaseType;
@@ -111,7 +111,7 @@ namespace ResourceLoaders
 
                     }
                     else // All non-components
-                        cFields = (FieldInfo[])loadType.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                        cFields = loadType.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
                     // *** Try to suspend any containing controls
                     for (int i = 0; i < cFields.Length; i++)
