@@ -289,35 +289,41 @@ namespace ResourceLoaders
                 }
                 finally
                 {
-                    // *** Resume containers in reverse order so
-                    // *** we get the right Z order
-                    for (int i = cFields.Length - 1; i >= 0; i--)
+                    // The form resumes even when a child's layout throws.
+                    try
                     {
-                        FieldInfo cField = cFields[i];
-
-                        if (cField.FieldType.IsClass &&
-                            cField.GetValue(winformObject) != null)
+                        // *** Resume containers in reverse order so
+                        // *** we get the right Z order
+                        for (int i = cFields.Length - 1; i >= 0; i--)
                         {
-                            object child = cField.GetValue(winformObject);
-                            if (child is Control)
-                            {
-                                Control c = (Control)child;
+                            FieldInfo cField = cFields[i];
 
-                                // *** Resume any containers
-                                if (c.Controls.Count > 0)
+                            if (cField.FieldType.IsClass &&
+                                cField.GetValue(winformObject) != null)
+                            {
+                                object child = cField.GetValue(winformObject);
+                                if (child is Control)
                                 {
-                                    // ResumeLayout(false) defers layout so PerformLayout runs it
-                                    // once per container.
-                                    c.ResumeLayout(false);
-                                    c.PerformLayout();
+                                    Control c = (Control)child;
+
+                                    // *** Resume any containers
+                                    if (c.Controls.Count > 0)
+                                    {
+                                        // ResumeLayout(false) defers layout so PerformLayout runs it
+                                        // once per container.
+                                        c.ResumeLayout(false);
+                                        c.PerformLayout();
+                                    }
                                 }
                             }
-                        }
-                    } // for each fields
-
-                    // *** Resume layout logic            
-                    if (winformObject is Control)
-                        ((Control)winformObject).ResumeLayout(false);
+                        } // for each fields
+                    }
+                    finally
+                    {
+                        // *** Resume layout logic            
+                        if (winformObject is Control)
+                            ((Control)winformObject).ResumeLayout(false);
+                    }
                 }
             }
             catch
